@@ -1,7 +1,7 @@
 #!/usr/bin/env bash
 # 构建一次，再像用户那样运行程序：从标准输入输入端口号，用bash的/dev/udp发送数据报，检查输出。
 cd "$(dirname "$0")"
-dotnet build src/_____/UdpWatcher -o out -v q || exit 1
+dotnet build src/CS/UdpWatcher -o out -v q || exit 1
 pass=0 fail=0
 check() { # 名称 输出中应有的文本
   if [[ $(<out/log) == *"$2"* ]]; then pass=$((pass+1)); else fail=$((fail+1)); echo "失败：$1"; cat out/log; fi
